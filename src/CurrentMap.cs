@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CurrentMap : MonoBehaviour
+{
+    public int EnemysAlive;
+    public bool CloseToEnd;
+}

@@ -1,0 +1,174 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SpawnMap02 : MonoBehaviour
+{
+    public string name;
+
+    public GameObject SkeletonLv1;
+    public GameObject SkeletonLv2;
+    public GameObject SkeletonLv3;
+    public GameObject BossSkeleton;
+    public GameObject Bird;
+
+
+    public Transform SpawnPos1;
+    public Transform SpawnPos2;
+    public Transform SpawnPos3;
+
+    public Transform SkySpawnPos1;
+    public Transform SkySpawnPos2;
+    public Transform SkySpawnPos3;
+    public Transform SkySpawnPos4;
+    public Transform SkySpawnPos5;
+
+    public int Difficulty;
+    public CurrentMap CurrentMap;
+
+    void Awake()
+    {
+        SpawnPos1 = GameObject.FindGameObjectWithTag("SpawnPos").transform;
+        SpawnPos2 = GameObject.FindGameObjectWithTag("SpawnPos2").transform;
+        SpawnPos3 = GameObject.FindGameObjectWithTag("SpawnPos3").transform;
+        SkySpawnPos1 = GameObject.FindGameObjectWithTag("SkySpawnPos1").transform;
+        SkySpawnPos2 = GameObject.FindGameObjectWithTag("SkySpawnPos2").transform;
+        SkySpawnPos3 = GameObject.FindGameObjectWithTag("SkySpawnPos3").transform;
+        SkySpawnPos4 = GameObject.FindGameObjectWithTag("SkySpawnPos4").transform;
+        SkySpawnPos5 = GameObject.FindGameObjectWithTag("SkySpawnPos5").transform;
+        CurrentMap = gameObject.GetComponent<CurrentMap>();
+
+    }
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        Difficulty = FindObjectOfType<GameManager>().Difficulty;
+        if (Difficulty == 1)
+        {
+            StartCoroutine(SpawnDif1());
+        }
+        if (Difficulty == 2)
+        {
+            StartCoroutine(SpawnDif2());
+        }
+        if (Difficulty == 3)
+        {
+            StartCoroutine(SpawnDif3());
+        }
+
+        FindObjectOfType<AudioManager>().Play("ThemeMusic");
+
+    }
+
+    public void Update()
+    {
+
+        if (CurrentMap.CloseToEnd == true)
+        {
+            {
+                if (CurrentMap.EnemysAlive == 0 * Time.deltaTime)
+                {
+                    if (FindObjectOfType<GameManager>().gameIsOver == false)
+                        FindObjectOfType<GameManager>().WinLevel();
+                }
+            }
+        }
+    }
+
+    //SpawnDif//
+
+    IEnumerator SpawnDif1()
+    {
+        yield return new WaitForSeconds(2f);
+        StartCoroutine(SpawnCo3Pos());
+        yield return new WaitForSeconds(4f);
+        StartCoroutine(SpawnCo5Pos());
+        yield return new WaitForSeconds(4f);
+        StartCoroutine(SpawnCo4Pos());
+        CurrentMap.CloseToEnd = true;
+    }
+
+    IEnumerator SpawnDif2()
+    {
+        StartCoroutine(SpawnCo1Pos1());
+        yield return new WaitForSeconds(4f);
+        StartCoroutine(SpawnCo2Pos1());
+        yield return new WaitForSeconds(6f);
+        StartCoroutine(SpawnCo2Pos1());
+        yield return new WaitForSeconds(2f);
+        StartCoroutine(SpawnCo3Pos());
+        CurrentMap.CloseToEnd = true;
+
+    }
+    IEnumerator SpawnDif3()
+    {
+
+        StartCoroutine(SpawnCo1Pos1());
+        yield return new WaitForSeconds(4f);
+        StartCoroutine(SpawnCo2Pos1());
+        yield return new WaitForSeconds(6f);
+        StartCoroutine(SpawnCo2Pos1());
+        yield return new WaitForSeconds(2f);
+        StartCoroutine(SpawnCo3Pos());
+        CurrentMap.CloseToEnd = true;
+
+    }
+    //SpawnCo//
+    IEnumerator SpawnCo1Pos1()
+    {
+        Instantiate(SkeletonLv1, SpawnPos1.position, SpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
+        CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+        Instantiate(SkeletonLv1, SpawnPos2.position, SpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
+        CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+        Instantiate(SkeletonLv1, SpawnPos3.position, SpawnPos3.rotation).GetComponent<EnemyScript>().GetWay(2);
+        CurrentMap.EnemysAlive++;
+
+    }
+    IEnumerator SpawnCo2Pos1()
+    {
+
+        Instantiate(SkeletonLv1, SpawnPos1.position, SpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
+        CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+        Instantiate(SkeletonLv2, SpawnPos2.position, SpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
+        CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+        Instantiate(SkeletonLv1, SpawnPos3.position, SpawnPos3.rotation).GetComponent<EnemyScript>().GetWay(2);
+        CurrentMap.EnemysAlive++;
+
+    }
+
+    IEnumerator SpawnCo3Pos()
+    {
+        Instantiate(Bird, SkySpawnPos1.position, SkySpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
+        CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+        Instantiate(Bird, SkySpawnPos2.position, SkySpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
+        CurrentMap.EnemysAlive++;
+ 
+    }
+    IEnumerator SpawnCo4Pos()
+    {
+        Instantiate(Bird, SkySpawnPos1.position, SkySpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
+        CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+        Instantiate(Bird, SkySpawnPos2.position, SkySpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
+        CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+        Instantiate(Bird, SkySpawnPos3.position, SkySpawnPos3.rotation).GetComponent<EnemyScript>().GetWay(3);
+        CurrentMap.EnemysAlive++;
+
+    }
+
+    IEnumerator SpawnCo5Pos()
+    {
+        Instantiate(Bird, SkySpawnPos4.position, SkySpawnPos4.rotation).GetComponent<EnemyScript>().GetWay(3);
+        CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+        Instantiate(Bird, SkySpawnPos5.position, SkySpawnPos5.rotation).GetComponent<EnemyScript>().GetWay(3);
+        CurrentMap.EnemysAlive++;
+    }
+}

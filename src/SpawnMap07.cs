@@ -1,0 +1,229 @@
+using System.Collections;
+using UnityEngine;
+
+public class SpawnMap07 : MonoBehaviour
+
+{
+    public string name;
+
+    public GameObject SkeletonLv1;
+    public GameObject SkeletonLv2;
+    public GameObject SkeletonLv3;
+	public GameObject BossSkeleton;
+    public GameObject Bird;
+
+    public GameObject DogLv1;
+
+    public Transform SpawnPos1;
+    public Transform SpawnPos2;
+    public Transform SpawnPos3;
+
+    public Transform SkySpawnPos1;
+    public Transform SkySpawnPos2;
+    public Transform SkySpawnPos3;
+    public Transform SkySpawnPos4;
+    public Transform SkySpawnPos5;
+
+    public int Difficulty;
+
+    public CurrentMap CurrentMap;
+
+    private void Awake()
+    {
+        SpawnPos1 = GameObject.FindGameObjectWithTag("SpawnPos").transform;
+        SpawnPos2 = GameObject.FindGameObjectWithTag("SpawnPos2").transform;
+        SpawnPos3 = GameObject.FindGameObjectWithTag("SpawnPos3").transform;
+
+        if (GameObject.FindGameObjectWithTag("SkySpawnPos1") != null)
+        {
+            SkySpawnPos1 = GameObject.FindGameObjectWithTag("SkySpawnPos1").transform;
+        }
+
+        if (GameObject.FindGameObjectWithTag("SkySpawnPos2") != null)
+        {
+            SkySpawnPos2 = GameObject.FindGameObjectWithTag("SkySpawnPos2").transform;
+        }
+
+        if (GameObject.FindGameObjectWithTag("SkySpawnPos3") != null)
+        {
+            SkySpawnPos3 = GameObject.FindGameObjectWithTag("SkySpawnPos3").transform;
+        }
+
+        if (GameObject.FindGameObjectWithTag("SkySpawnPos4") != null)
+        {
+            SkySpawnPos4 = GameObject.FindGameObjectWithTag("SkySpawnPos4").transform;
+        }
+
+        if (GameObject.FindGameObjectWithTag("SkySpawnPos5") != null)
+        {
+            SkySpawnPos5 = GameObject.FindGameObjectWithTag("SkySpawnPos5").transform;
+        }
+
+        CurrentMap = gameObject.GetComponent<CurrentMap>();
+    }
+
+    void Start()
+    {
+        Difficulty = FindObjectOfType<GameManager>().Difficulty;
+       
+        if (Difficulty == 1)
+        {
+            StartCoroutine(SpawnDif1());
+        }
+        if (Difficulty == 2)
+        {
+           StartCoroutine(SpawnDif2());
+        }
+        if (Difficulty == 3)
+        {
+            StartCoroutine(SpawnDif3());
+        }
+
+        FindObjectOfType<AudioManager>().Play("ThemeMusic");
+
+    }
+
+    public void Update()
+    {
+        if (CurrentMap.CloseToEnd == true && CurrentMap.EnemysAlive == 0 * Time.deltaTime)
+        {
+            if (!FindObjectOfType<GameManager>().gameIsOver)
+            {
+                FindObjectOfType<GameManager>().WinLevel();
+            }
+        }
+    }
+
+    System.Collections.IEnumerator SpawnDif1()
+    {
+        yield return new WaitForSeconds(2);
+        StartCoroutine(SpawnCo2Pos());
+        yield return new WaitForSeconds(5);
+        StartCoroutine(SpawnCo1Pos());
+
+        yield return new WaitForSeconds(6);
+        StartCoroutine(SpawnCo1Pos());
+
+        yield return new WaitForSeconds(7);
+        StartCoroutine(SpawnCo4Pos());
+
+        yield return new WaitForSeconds(9);
+        StartCoroutine(SpawnCo3Pos());
+
+
+
+        CurrentMap.CloseToEnd = true;
+
+    }
+ 
+    System.Collections.IEnumerator SpawnDif2()
+    {
+
+        yield return new WaitForSeconds(2);
+
+
+        CurrentMap.CloseToEnd = true;
+
+    }
+
+    System.Collections.IEnumerator SpawnDif3()
+    {
+		
+        yield return new WaitForSeconds(2);
+
+
+        CurrentMap.CloseToEnd = true;
+    }
+
+ 
+
+    System.Collections.IEnumerator SpawnCo1Pos()
+    {
+
+        GameObject clone1;
+        clone1 = Instantiate(SkeletonLv1, SpawnPos1.position, SpawnPos1.rotation);
+        clone1.GetComponent<EnemyScript>().GetWay(1);
+		CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+
+        GameObject clone2;
+        clone2 = Instantiate(SkeletonLv1, SpawnPos2.position, SpawnPos2.rotation);
+        clone2.GetComponent<EnemyScript>().GetWay(2);
+		CurrentMap.EnemysAlive++;
+
+    }
+
+    IEnumerator SpawnCo2Pos()
+    {
+        GameObject clone1;
+        clone1 = Instantiate(DogLv1, SpawnPos3.position, SpawnPos3.rotation);
+        clone1.GetComponent<EnemyScript>().GetWay(3);
+		CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(8);
+
+        GameObject clone2;
+        clone2 = Instantiate(DogLv1, SpawnPos3.position, SpawnPos3.rotation);
+        clone2.GetComponent<EnemyScript>().GetWay(3);
+		CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(8);
+
+        GameObject clone3;
+        clone3 = Instantiate(DogLv1, SpawnPos3.position, SpawnPos3.rotation);
+        clone3.GetComponent<EnemyScript>().GetWay(3);
+		CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(8);
+
+        GameObject clone4;
+        clone4 = Instantiate(DogLv1, SpawnPos3.position, SpawnPos3.rotation);
+        clone4.GetComponent<EnemyScript>().GetWay(3);
+		CurrentMap.EnemysAlive++;
+
+    }
+    IEnumerator SpawnCo3Pos()
+    {
+        GameObject clone1;
+        clone1 = Instantiate(SkeletonLv2, SpawnPos1.position, SpawnPos1.rotation);
+        clone1.GetComponent<EnemyScript>().GetWay(1);
+		CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+
+    }
+    IEnumerator SpawnCo4Pos()
+    {
+        GameObject SkyClone1;
+        SkyClone1 = Instantiate(Bird, SkySpawnPos1.position, SkySpawnPos1.rotation);
+        SkyClone1.GetComponent<EnemyScript>().GetWay(1);
+		CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+
+        GameObject SkyClone2;
+        SkyClone2 = Instantiate(Bird, SkySpawnPos2.position, SkySpawnPos2.rotation);
+        SkyClone2.GetComponent<EnemyScript>().GetWay(2);
+		CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+
+        GameObject SkyClone3;
+        SkyClone3 = Instantiate(Bird, SkySpawnPos3.position, SkySpawnPos3.rotation);
+        SkyClone3.GetComponent<EnemyScript>().GetWay(3);
+		CurrentMap.EnemysAlive++;
+
+    }
+
+    IEnumerator SpawnCo5Pos()
+    {
+        GameObject SkyClone1;
+        SkyClone1 = Instantiate(Bird, SkySpawnPos4.position, SkySpawnPos4.rotation);
+        SkyClone1.GetComponent<EnemyScript>().GetWay(3);
+		CurrentMap.EnemysAlive++;
+        yield return new WaitForSeconds(0);
+
+        GameObject SkyClone2;
+        SkyClone2 = Instantiate(Bird, SkySpawnPos5.position, SkySpawnPos5.rotation);
+        SkyClone2.GetComponent<EnemyScript>().GetWay(3);
+		CurrentMap.EnemysAlive++;
+
+    }
+
+
+
+}
