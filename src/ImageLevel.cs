@@ -40,6 +40,6 @@ public class ImageLevel : MonoBehaviour
 
     public void DifAlreadyDone()
     {
-        FindObjectOfType<GameManager>().DifAlreadyDone(DifReached);
+        FindObjectOfType<GameManager>().DifAlreadyDone(DifReached - 1);
     }
 }

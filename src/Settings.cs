@@ -23,7 +23,7 @@ public class Settings : MonoBehaviour
 
     void Start()
     {
-        ZPlayerPrefs.Initialize("YOUR_PREFS_PASSWORD", "YOUR_PREFS_SALT");
+        ZPlayerPrefs.Initialize("PASSWORD_PLACEHOLDER", "SALT_PLACEHOLDER");
         SensitivitySlider.value = ZPlayerPrefs.GetFloat("SensibilityJoystick", 2f);
         VolumeSlider.value = ZPlayerPrefs.GetFloat("VolumeFloat");
         EffectSlider.value = ZPlayerPrefs.GetFloat("EffectFloat");

@@ -13,7 +13,7 @@ public class StoreManager : MonoBehaviour
 
     void Start()
     {
-        ZPlayerPrefs.Initialize("YOUR_PREFS_PASSWORD", "YOUR_PREFS_SALT");
+        ZPlayerPrefs.Initialize("PASSWORD_PLACEHOLDER", "SALT_PLACEHOLDER");
 
         CoinCount = ZPlayerPrefs.GetInt("Coin", 0);
         Ads = ZPlayerPrefs.GetInt("Ads", 0);

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BigBossDogScript : MonoBehaviour
+{
+    public void Go()
+    {
+        GetComponent<EnemyScript>().enabled = true;
+    }
+}
