@@ -52,8 +52,8 @@ public static class Scenes
         gameManager.EarlyAccess.AddComponent<MessageEndEarlyAccess>().This = gameManager.EarlyAccess;
         Fill(menu.AddComponent<Settings>());
 
-        var levels = new GameObject("LevelMaster");
-        levels.AddComponent<LevelMaster>().LevelButtons = new GameObject[Levels.Length];
+        LevelMaster levels = new GameObject("LevelMaster").AddComponent<LevelMaster>();
+        levels.LevelButtons = new GameObject[Levels.Length];
         for (int i = 0; i < Levels.Length; i++)
         {
             var button = new GameObject(Levels[i]);
@@ -63,7 +63,7 @@ public static class Scenes
             image.Level = Levels[i];
             image.Component.sprite = image.Star0;
             new GameObject("Text").AddComponent<Text>().transform.SetParent(button.transform);
-            levels.GetComponent<LevelMaster>().LevelButtons[i] = button;
+            levels.LevelButtons[i] = button;
         }
 
         CoinsAndUpdates coins = new GameObject("CoinsAndUpdates").AddComponent<CoinsAndUpdates>();
@@ -147,7 +147,7 @@ public static class Scenes
         };
         var map = new GameObject("Map");
         CurrentMap currentMap = map.AddComponent<CurrentMap>();
-        var spawner = (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(spawnMap).Invoke(map, null);
+        Component spawner = AddComponent(map, spawnMap);
         foreach (FieldInfo field in spawnMap.GetFields())
             if (prefabs.TryGetValue(field.Name, out GameObject prefab))
                 field.SetValue(spawner, prefab);
@@ -229,6 +229,9 @@ public static class Scenes
         return prefab;
     }
 
+    static Component AddComponent(GameObject go, Type type) =>
+        (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(go, null);
+
     // What the inspector holds and no other part sets: a child object for each panel (hidden),
     // UI element, sprite and mixer left empty.
     static T Fill<T>(T component) where T : Component
@@ -242,8 +245,7 @@ public static class Scenes
                 var part = new GameObject(field.Name);
                 part.transform.SetParent(component.transform);
                 part.SetActive(field.FieldType != typeof(GameObject));
-                field.SetValue(component, field.FieldType == typeof(GameObject) ? part
-                    : typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(field.FieldType).Invoke(part, null));
+                field.SetValue(component, field.FieldType == typeof(GameObject) ? part : AddComponent(part, field.FieldType));
             }
             else if (field.FieldType == typeof(Sprite) || field.FieldType == typeof(AudioMixer))
             {

@@ -32,15 +32,12 @@ public class EnemyScript : MonoBehaviour
 
     void Update()
     {
-        Vector3 Target = Door.transform.position;
-        if (WayPoints != null && WayPointIndex < WayPoints.Length)
-        {
-            Target = WayPoints[WayPointIndex].position;
-        }
+        bool OnWay = WayPoints != null && WayPointIndex < WayPoints.Length;
+        Vector3 Target = OnWay ? WayPoints[WayPointIndex].position : Door.transform.position;
 
         transform.position = Vector3.MoveTowards(transform.position, Target, Speed * Time.deltaTime);
 
-        if (transform.position == Target && WayPoints != null && WayPointIndex < WayPoints.Length)
+        if (transform.position == Target && OnWay)
         {
             WayPointIndex++;
         }

@@ -36,9 +36,10 @@ public static class ZPlayerPrefs
 
     static string Get(string key)
     {
-        if (!PlayerPrefs.HasKey(Name(key)))
+        string saved = PlayerPrefs.GetString(Name(key), null);
+        if (saved == null)
             return null;
-        byte[] stored = Convert.FromBase64String(PlayerPrefs.GetString(Name(key)));
+        byte[] stored = Convert.FromBase64String(saved);
         using Aes aes = Aes.Create();
         aes.Key = Key;
         return Encoding.UTF8.GetString(aes.DecryptCbc(stored[16..], stored[..16]));

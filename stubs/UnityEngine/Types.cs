@@ -43,8 +43,6 @@ namespace UnityEngine
     {
         static readonly string FilePath = Path.Combine(AppContext.BaseDirectory, "playerprefs.txt");
 
-        public static bool HasKey(string key) => Read().ContainsKey(key);
-
         public static string GetString(string key, string defaultValue = "") =>
             Read().TryGetValue(key, out string value) ? value : defaultValue;
 
