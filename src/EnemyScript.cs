@@ -54,6 +54,10 @@ public class EnemyScript : MonoBehaviour
 
     public void ApplyDamage(int DamageToGive)
     {
+        if (Health <= 0)
+        {
+            return;
+        }
         Health -= DamageToGive;
         if (Health <= 0)
         {

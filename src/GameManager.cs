@@ -68,7 +68,7 @@ public class GameManager : MonoBehaviour
             }
             if (DifficultyAlreadyDone == 1)
             {
-                DifficultyStatic = 1;
+                DifficultyStatic = 2;
             }
             if (DifficultyAlreadyDone == 2)
             {

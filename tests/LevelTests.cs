@@ -158,6 +158,7 @@ public class LevelTests
         Assert.False(archer.Charge || archer.Shoot);
 
         Scenes.Shoot(enemy);
+        enemy.ApplyDamage(ArrowScript.DamageToGive);
         Assert.Equal(alive - 1, map.EnemysAlive);
         Assert.NotSame(enemy, Game.Find<EnemyScript>());
     }
@@ -226,17 +227,17 @@ public class LevelTests
     [Fact]
     public void NextAndMenuShowAnAdAfterAWinUnlessNoAdsWasBought()
     {
-        foreach (int ads in new[] { 0, 1 })
+        foreach ((int ads, int done) in new[] { (0, 2), (1, 1) })
         {
             Game.NewPlayer();
             ZPlayerPrefs.SetInt("Ads", ads);
-            ZPlayerPrefs.SetInt("Level02levelDifficulty", 2);
+            ZPlayerPrefs.SetInt("Level02levelDifficulty", done);
             GameManager level = Game.Play("Level01", m => m.EasyDif());
             level.WinLevel();
             string output = Game.Output(() => { level.Next(); EngineHost.Run(0.1f); });
             Assert.Equal(ads == 0, output.Contains("Advertisement shown"));
             Assert.Equal("Level02", SceneManager.GetActiveScene().name);
-            Assert.Equal(3, Game.Find<GameManager>().Difficulty);
+            Assert.Equal(done + 1, Game.Find<GameManager>().Difficulty);
 
             level = Game.Find<GameManager>();
             level.WinLevel();
