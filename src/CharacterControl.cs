@@ -41,8 +41,7 @@ public class CharacterControl : MonoBehaviour
 
     private void ShootFonction()
     {
-            CurrentArrow = Instantiate(Arrow, ArrowPos.transform.position, ArrowPos.transform.rotation);
-            var Rb = CurrentArrow.GetComponent<Rigidbody>();
-            Rb.velocity = (Cam.transform.forward * Speed);
+        CurrentArrow = Instantiate(Arrow, ArrowPos.position, ArrowPos.rotation);
+        CurrentArrow.velocity = Cam.transform.forward * Speed;
     }
 }

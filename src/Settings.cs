@@ -47,13 +47,13 @@ public class Settings : MonoBehaviour
 
         if (volume == -40f)
         {
-            VolumeOnOff.GetComponent<Image>().sprite = VolumeOff;
+            VolumeOnOff.sprite = VolumeOff;
             FindObjectOfType<AudioManager>().Mute("Music");
             ZPlayerPrefs.SetInt("VolumeBool", 0);
         }
         if (volume > -40f)
         {
-            VolumeOnOff.GetComponent<Image>().sprite = VolumeOn;
+            VolumeOnOff.sprite = VolumeOn;
             FindObjectOfType<AudioManager>().DisableMute("Music");
             ZPlayerPrefs.SetInt("VolumeBool", 1);
         }
@@ -65,13 +65,13 @@ public class Settings : MonoBehaviour
         Effects.SetFloat("VolumeEffect", volume);
         if (volume == -40f)
         {
-            VolumeEffectsOnOff.GetComponent<Image>().sprite = VolumeOff;
+            VolumeEffectsOnOff.sprite = VolumeOff;
             FindObjectOfType<AudioManager>().Mute("Effect");
             ZPlayerPrefs.SetInt("EffectBool", 0);
         }
         if (volume > -40f)
         {
-            VolumeEffectsOnOff.GetComponent<Image>().sprite = VolumeOn;
+            VolumeEffectsOnOff.sprite = VolumeOn;
             FindObjectOfType<AudioManager>().DisableMute("Effect");
             ZPlayerPrefs.SetInt("EffectBool", 1);
         }
@@ -82,7 +82,7 @@ public class Settings : MonoBehaviour
     {
         if(VolumeSlider.value != -40f)
         {
-            VolumeOnOff.GetComponent<Image>().sprite = VolumeOff;
+            VolumeOnOff.sprite = VolumeOff;
             VolumeSlider.value = -40f;
             FindObjectOfType<AudioManager>().Mute("Music");
             ZPlayerPrefs.SetInt("VolumeBool", 0);
@@ -90,7 +90,7 @@ public class Settings : MonoBehaviour
         }
         else
         {
-            VolumeOnOff.GetComponent<Image>().sprite = VolumeOn;
+            VolumeOnOff.sprite = VolumeOn;
             VolumeSlider.value = 0f;
             FindObjectOfType<AudioManager>().DisableMute("Music");
             ZPlayerPrefs.SetInt("VolumeBool", 1);
@@ -102,7 +102,7 @@ public class Settings : MonoBehaviour
     {
         if (EffectSlider.value != -40f)
         {
-            VolumeEffectsOnOff.GetComponent<Image>().sprite = VolumeOff;
+            VolumeEffectsOnOff.sprite = VolumeOff;
             EffectSlider.value = -40f;
             FindObjectOfType<AudioManager>().Mute("Effect");
             ZPlayerPrefs.SetInt("EffectBool", 0);
@@ -110,7 +110,7 @@ public class Settings : MonoBehaviour
         }
         else
         {
-            VolumeEffectsOnOff.GetComponent<Image>().sprite = VolumeOn;
+            VolumeEffectsOnOff.sprite = VolumeOn;
             EffectSlider.value = 0f;
             FindObjectOfType<AudioManager>().DisableMute("Effect");
             ZPlayerPrefs.SetInt("EffectBool", 1);
