@@ -255,7 +255,7 @@ public class GameManager : MonoBehaviour
 
     public void Tuto()
     {
-        Tutoriel.SetActive(true); ;
+        Tutoriel.SetActive(true);
     }
     public void TutoDif()
     {

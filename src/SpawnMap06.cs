@@ -85,7 +85,7 @@ public class SpawnMap06 : MonoBehaviour
 
     public void Update()
     {
-        if (CurrentMap.CloseToEnd == true && CurrentMap.EnemysAlive == 0 * Time.deltaTime)
+        if (CurrentMap.CloseToEnd == true && CurrentMap.EnemysAlive == 0)
         {
             if (!FindObjectOfType<GameManager>().gameIsOver)
             {
@@ -94,7 +94,7 @@ public class SpawnMap06 : MonoBehaviour
         }
     }
 
-    System.Collections.IEnumerator SpawnDif1()
+    IEnumerator SpawnDif1()
     {
         yield return new WaitForSeconds(2);
         StartCoroutine(SpawnCo2Pos());
@@ -114,7 +114,7 @@ public class SpawnMap06 : MonoBehaviour
 
     }
  
-    System.Collections.IEnumerator SpawnDif2()
+    IEnumerator SpawnDif2()
     {
 
         yield return new WaitForSeconds(2);
@@ -124,7 +124,7 @@ public class SpawnMap06 : MonoBehaviour
 
     }
 
-    System.Collections.IEnumerator SpawnDif3()
+    IEnumerator SpawnDif3()
     {
 		
         yield return new WaitForSeconds(2);
@@ -135,7 +135,7 @@ public class SpawnMap06 : MonoBehaviour
 
  
 
-    System.Collections.IEnumerator SpawnCo1Pos()
+    IEnumerator SpawnCo1Pos()
     {
         
         GameObject clone1;
