@@ -24,7 +24,7 @@ public class SpawnMap00 : MonoBehaviour
 
         if (CurrentMap.CloseToEnd == true)
         {
-            if (CurrentMap.EnemysAlive == 0 * Time.deltaTime)
+            if (CurrentMap.EnemysAlive == 0)
             {
                 if(FindObjectOfType<GameManager>().gameIsOver == false)
                 FindObjectOfType<GameManager>().WinLevel();

@@ -60,12 +60,10 @@ public class SpawnMap01 : MonoBehaviour
 
         if (CurrentMap.CloseToEnd == true)
         {
+            if (CurrentMap.EnemysAlive == 0)
             {
-                if (CurrentMap.EnemysAlive == 0 * Time.deltaTime)
-                {
-                    if (FindObjectOfType<GameManager>().gameIsOver == false)
-                        FindObjectOfType<GameManager>().WinLevel();
-                }
+                if (FindObjectOfType<GameManager>().gameIsOver == false)
+                    FindObjectOfType<GameManager>().WinLevel();
             }
         }
     }

@@ -86,12 +86,10 @@ public class SpawnMap03 : MonoBehaviour
 
         if (CurrentMap.CloseToEnd == true)
         {
+            if (CurrentMap.EnemysAlive == 0)
             {
-                if (CurrentMap.EnemysAlive == 0 * Time.deltaTime)
-                {
-                    if (FindObjectOfType<GameManager>().gameIsOver == false)
-                        FindObjectOfType<GameManager>().WinLevel();
-                }
+                if (FindObjectOfType<GameManager>().gameIsOver == false)
+                    FindObjectOfType<GameManager>().WinLevel();
             }
         }
     }

@@ -50,7 +50,7 @@ public class SpawnMap10 : MonoBehaviour
 
     public void Update()
     {
-        if (CurrentMap.CloseToEnd == true && CurrentMap.EnemysAlive == 0 * Time.deltaTime && FindObjectOfType<GameManager>().gameIsOver == false)
+        if (CurrentMap.CloseToEnd == true && CurrentMap.EnemysAlive == 0 && FindObjectOfType<GameManager>().gameIsOver == false)
         {
             FindObjectOfType<GameManager>().WinLevel();
         }
