@@ -138,92 +138,66 @@ public class SpawnMap06 : MonoBehaviour
     IEnumerator SpawnCo1Pos()
     {
         
-        GameObject clone1;
-        clone1 = Instantiate(DogLv1, SpawnPos1.position, SpawnPos1.rotation);
-        clone1.GetComponent<EnemyScript>().GetWay(1);
+        Instantiate(DogLv1, SpawnPos1.position, SpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
 		CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
 
-        GameObject clone2;
-        clone2 = Instantiate(DogLv1, SpawnPos2.position, SpawnPos2.rotation);
-        clone2.GetComponent<EnemyScript>().GetWay(2);
+        Instantiate(DogLv1, SpawnPos2.position, SpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
 		CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
 
-        GameObject clone3;
-        clone3 = Instantiate(DogLv1, SpawnPos3.position, SpawnPos3.rotation);
-        clone3.GetComponent<EnemyScript>().GetWay(3);
+        Instantiate(DogLv1, SpawnPos3.position, SpawnPos3.rotation).GetComponent<EnemyScript>().GetWay(3);
 		CurrentMap.EnemysAlive++;
 
     }
 
     IEnumerator SpawnCo2Pos()
     {
-        GameObject clone1;
-        clone1 = Instantiate(SkeletonLv1, SpawnPos1.position, SpawnPos1.rotation);
-        clone1.GetComponent<EnemyScript>().GetWay(1);
+        Instantiate(SkeletonLv1, SpawnPos1.position, SpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
 		CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
 
-        GameObject clone2;
-        clone2 = Instantiate(SkeletonLv1, SpawnPos2.position, SpawnPos2.rotation);
-        clone2.GetComponent<EnemyScript>().GetWay(2);
+        Instantiate(SkeletonLv1, SpawnPos2.position, SpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
 		CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
 
-        GameObject clone3;
-        clone3 = Instantiate(SkeletonLv1, SpawnPos3.position, SpawnPos3.rotation);
-        clone3.GetComponent<EnemyScript>().GetWay(3);
+        Instantiate(SkeletonLv1, SpawnPos3.position, SpawnPos3.rotation).GetComponent<EnemyScript>().GetWay(3);
 		CurrentMap.EnemysAlive++;
 
 
     }
     IEnumerator SpawnCo3Pos()
     {
-        GameObject SkyClone1;
-        SkyClone1 = Instantiate(Bird, SkySpawnPos1.position, SkySpawnPos1.rotation);
-        SkyClone1.GetComponent<EnemyScript>().GetWay(1);
+        Instantiate(Bird, SkySpawnPos1.position, SkySpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
 		CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
 
-        GameObject SkyClone2;
-        SkyClone2 = Instantiate(Bird, SkySpawnPos2.position, SkySpawnPos2.rotation);
-        SkyClone2.GetComponent<EnemyScript>().GetWay(2);
+        Instantiate(Bird, SkySpawnPos2.position, SkySpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
 		CurrentMap.EnemysAlive++;
 
     }
     IEnumerator SpawnCo4Pos()
     {
-        GameObject SkyClone1;
-        SkyClone1 = Instantiate(Bird, SkySpawnPos1.position, SkySpawnPos1.rotation);
-        SkyClone1.GetComponent<EnemyScript>().GetWay(1);
+        Instantiate(Bird, SkySpawnPos1.position, SkySpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
 		CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
 
-        GameObject SkyClone2;
-        SkyClone2 = Instantiate(Bird, SkySpawnPos2.position, SkySpawnPos2.rotation);
-        SkyClone2.GetComponent<EnemyScript>().GetWay(2);
+        Instantiate(Bird, SkySpawnPos2.position, SkySpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
 		CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
 
-        GameObject SkyClone3;
-        SkyClone3 = Instantiate(Bird, SkySpawnPos3.position, SkySpawnPos3.rotation);
-        SkyClone3.GetComponent<EnemyScript>().GetWay(3);
+        Instantiate(Bird, SkySpawnPos3.position, SkySpawnPos3.rotation).GetComponent<EnemyScript>().GetWay(3);
 		CurrentMap.EnemysAlive++;
 
     }
 
     IEnumerator SpawnCo5Pos()
     {
-        GameObject SkyClone1;
-        SkyClone1 = Instantiate(Bird, SkySpawnPos4.position, SkySpawnPos4.rotation);
-        SkyClone1.GetComponent<EnemyScript>().GetWay(3);
+        Instantiate(Bird, SkySpawnPos4.position, SkySpawnPos4.rotation).GetComponent<EnemyScript>().GetWay(3);
 		CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
 
-        GameObject SkyClone2;
-        SkyClone2 = Instantiate(Bird, SkySpawnPos5.position, SkySpawnPos5.rotation);
-        SkyClone2.GetComponent<EnemyScript>().GetWay(3);
+        Instantiate(Bird, SkySpawnPos5.position, SkySpawnPos5.rotation).GetComponent<EnemyScript>().GetWay(3);
 		CurrentMap.EnemysAlive++;
 
     }

@@ -112,70 +112,57 @@ public class SpawnMap08 : MonoBehaviour
 
     IEnumerator SpawnCo1Pos()
     {
-        GameObject Skeleton1 = Instantiate(SkeletonLv1, SpawnPos1.position, SpawnPos1.rotation);
-        Skeleton1.GetComponent<EnemyScript>().GetWay(1);
+        Instantiate(SkeletonLv1, SpawnPos1.position, SpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
         CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
-        GameObject Skeleton2 = Instantiate(SkeletonLv1, SpawnPos2.position, SpawnPos2.rotation);
-        Skeleton2.GetComponent<EnemyScript>().GetWay(2);
+        Instantiate(SkeletonLv1, SpawnPos2.position, SpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
         CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
-        GameObject Skeleton3 = Instantiate(SkeletonLv1, SpawnPos3.position, SpawnPos3.rotation);
-        Skeleton3.GetComponent<EnemyScript>().GetWay(3);
+        Instantiate(SkeletonLv1, SpawnPos3.position, SpawnPos3.rotation).GetComponent<EnemyScript>().GetWay(3);
         CurrentMap.EnemysAlive++;
     }
 
     IEnumerator SpawnCo2Pos()
     {
-        GameObject DogSkeleton1 = Instantiate(DogLv1, SpawnPos1.position, SpawnPos1.rotation);
-        DogSkeleton1.GetComponent<EnemyScript>().GetWay(1);
+        Instantiate(DogLv1, SpawnPos1.position, SpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
         CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
-        GameObject DogSkeleton2 = Instantiate(DogLv1, SpawnPos2.position, SpawnPos2.rotation);
-        DogSkeleton2.GetComponent<EnemyScript>().GetWay(2);
+        Instantiate(DogLv1, SpawnPos2.position, SpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
         CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
     }
 
     IEnumerator SpawnCo3Pos()
     {
-        GameObject Skeleton1 = Instantiate(SkeletonLv2, SpawnPos1.position, SpawnPos1.rotation);
-        Skeleton1.GetComponent<EnemyScript>().GetWay(1);
+        Instantiate(SkeletonLv2, SpawnPos1.position, SpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
         CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
-        GameObject Skeleton2 = Instantiate(SkeletonLv1, SpawnPos2.position, SpawnPos2.rotation);
-        Skeleton2.GetComponent<EnemyScript>().GetWay(2);
+        Instantiate(SkeletonLv1, SpawnPos2.position, SpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
         CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
-        GameObject Skeleton3 = Instantiate(SkeletonLv2, SpawnPos3.position, SpawnPos3.rotation);
-        Skeleton3.GetComponent<EnemyScript>().GetWay(3);
+        Instantiate(SkeletonLv2, SpawnPos3.position, SpawnPos3.rotation).GetComponent<EnemyScript>().GetWay(3);
         CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
     }
 
     IEnumerator SpawnCo4Pos()
     {
-        GameObject Bird1 = Instantiate(Bird, SkySpawnPos1.position, SkySpawnPos1.rotation);
-        Bird1.GetComponent<EnemyScript>().GetWay(1);
+        Instantiate(Bird, SkySpawnPos1.position, SkySpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
         CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
-        GameObject Bird2 = Instantiate(Bird, SkySpawnPos2.position, SkySpawnPos2.rotation);
-        Bird2.GetComponent<EnemyScript>().GetWay(2);
+        Instantiate(Bird, SkySpawnPos2.position, SkySpawnPos2.rotation).GetComponent<EnemyScript>().GetWay(2);
         CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
-        GameObject Bird3 = Instantiate(Bird, SkySpawnPos3.position, SkySpawnPos3.rotation);
-        Bird3.GetComponent<EnemyScript>().GetWay(3);
+        Instantiate(Bird, SkySpawnPos3.position, SkySpawnPos3.rotation).GetComponent<EnemyScript>().GetWay(3);
         CurrentMap.EnemysAlive++;
     }
 
     IEnumerator SpawnCo5Pos()
     {
-        GameObject Bird4 = Instantiate(Bird, SkySpawnPos4.position, SkySpawnPos4.rotation);
-        Bird4.GetComponent<EnemyScript>().GetWay(3);
+        Instantiate(Bird, SkySpawnPos4.position, SkySpawnPos4.rotation).GetComponent<EnemyScript>().GetWay(3);
         CurrentMap.EnemysAlive++;
         yield return new WaitForSeconds(0);
-        GameObject Bird5 = Instantiate(Bird, SkySpawnPos5.position, SkySpawnPos5.rotation);
-        Bird5.GetComponent<EnemyScript>().GetWay(3);
+        Instantiate(Bird, SkySpawnPos5.position, SkySpawnPos5.rotation).GetComponent<EnemyScript>().GetWay(3);
         CurrentMap.EnemysAlive++;
     }
 }

@@ -77,8 +77,7 @@ public class SpawnMap10 : MonoBehaviour
 
     IEnumerator SpawnCo1Pos()
     {
-        GameObject BigBossDog1 = Instantiate(BigBossDog, SpawnPos1.position, SpawnPos1.rotation);
-        BigBossDog1.GetComponent<EnemyScript>().GetWay(1);
+        Instantiate(BigBossDog, SpawnPos1.position, SpawnPos1.rotation).GetComponent<EnemyScript>().GetWay(1);
         CurrentMap.EnemysAlive++;
         Mess.enabled = true;
         yield return new WaitForSeconds(0);
